@@ -1,0 +1,11 @@
+namespace DesktopClient2021
+{
+    /// <summary>
+    /// Pairs a caption with an action carried as base64 text.
+    /// </summary>
+    public class NotifierActionRecord
+    {
+        public string Caption { get; set; }
+        public string ActionBase64 { get; set; }
+    }
+}
