@@ -58,6 +58,41 @@ namespace Plugin
         Error,
         Warning,
         Info,
-        Trace
+        Trace,
+        Forced
+    }
+
+    public class PluginLogEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+        public PluginLogLevelEnum LogLevel { get; set; }
+    }
+
+    /// <summary>
+    /// The fields of one call as the plugin reports them.
+    /// </summary>
+    public class PluginCallFieldsRecord
+    {
+        public string LookupNumber { get; set; }
+        public string CallerNumber { get; set; }
+        public string CallerName { get; set; }
+        public string DeviceNumber { get; set; }
+        public string DeviceName { get; set; }
+        public string DdiNumber { get; set; }
+        public string DdiName { get; set; }
+        public DateTime StartTime { get; set; }
+        public string CallRecordingId { get; set; }
+    }
+
+    public class PluginCallFieldsRecordEventArgs : EventArgs
+    {
+        public PluginCallFieldsRecord CallFieldsRecord { get; set; }
+    }
+
+    public class PluginNotificationEventArgs : EventArgs
+    {
+        public string Body { get; set; }
+        public string Header { get; set; }
+        public uint Flags { get; set; }
     }
 }

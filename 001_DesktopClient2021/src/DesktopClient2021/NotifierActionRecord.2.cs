@@ -3,13 +3,8 @@ using System;
 namespace DesktopClient2021
 {
     // selection of notification action
-    public class NotifierActionRecord 
+    public partial class NotifierActionRecord 
     {
-        // action button que
-        public string ActionBase64 { get; set; }
-
-        // action button caption
-        public string Caption { get; set; }
     }
 
     // screenpop executer log event

@@ -1,4 +1,3 @@
-using DesktopClient2021.Utilities;
 using Gaara2.Models;
 using Newtonsoft.Json;
 using System;

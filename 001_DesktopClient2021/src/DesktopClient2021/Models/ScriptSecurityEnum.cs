@@ -1,4 +1,3 @@
-using IvyManagement;
 using Newtonsoft.Json;
 
 namespace DesktopClient2021.Models

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using IvyManagement;
-using LookupHelper;
 using LookupOwinModels;
 using Newtonsoft.Json;
 
