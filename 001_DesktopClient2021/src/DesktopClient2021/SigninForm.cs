@@ -347,7 +347,7 @@ namespace DesktopClient2021
         /// <summary>
         /// BringToFront shows the configuration window; any other message is a link to dial.
         /// </summary>
-        private void PipeMessageReceived(string aMessage)
+        internal void PipeMessageReceived(string aMessage)
         {
             if (aMessage == "BringToFront")
             {
@@ -387,6 +387,23 @@ namespace DesktopClient2021
             }
             Log("Info", "SigninForm", "Calling " + aNumber + " from " + vPlugin.Name + " " + vDeviceId);
             vPlugin.MakeCall(aNumber, vDeviceId);
+        }
+
+        /// <summary>
+        /// Opens a link in the default browser. Mono here cannot open a link through the shell, so
+        /// then it is handed to xdg-open.
+        /// </summary>
+        protected void OpenLink(string aLink)
+        {
+            Log("Info", "SigninForm", "Opening " + aLink);
+            try
+            {
+                Process.Start(aLink);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                Process.Start("xdg-open", "\"" + aLink + "\"");
+            }
         }
 
         protected string StartupShortcutPath()
@@ -457,7 +474,7 @@ namespace DesktopClient2021
             aForm.OnSetRegistryConfigVisible += (s, e) => RegistryWrite("ConfigVisible", e.Value.ToString());
             aForm.OnSignOut += (s, e) => SignOut();
             aForm.OnTranslate += (s, e) => e.Translation = Translate(e.Base);
-            aForm.OnUpdateApplication += (s, e) => Process.Start(mSigninResult.CurrentVersionUpdateLink);
+            aForm.OnUpdateApplication += (s, e) => OpenLink(mSigninResult.CurrentVersionUpdateLink);
             aForm.OnOpenScriptSecurityForm += ConfigurationForm_OnOpenScriptSecurityForm;
         }
 
@@ -536,7 +553,7 @@ namespace DesktopClient2021
                 using (WebClient vClient = new WebClient())
                 {
                     GaaraProductRecord vProduct = JsonConvert.DeserializeObject<GaaraProductRecord>(vClient.DownloadString(mApiUrl + "GetProduct?application=recognitionconfigurationtool"));
-                    Process.Start(vProduct.CurrentVersionUpdateLink);
+                    OpenLink(vProduct.CurrentVersionUpdateLink);
                 }
             }
             catch (Exception e)

@@ -1,0 +1,21 @@
+# Builds the client, the stand-ins and the tests for net48 with the dotnet SDK, and runs them under Mono.
+OUT := 001_DesktopClient2021/bin/Debug/net48
+TESTOUT := tests/bin/Debug/net48
+XUNIT := $(HOME)/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
+XVFB := $(if $(DISPLAY),,xvfb-run -a -s "-screen 0 1280x1024x24")
+
+.PHONY: build test run
+
+build:
+	dotnet build stubs/Server/Server.csproj -nologo -v q
+	dotnet build tests/Tests.csproj -nologo -v q
+	for d in $(OUT) $(TESTOUT); do \
+	  gcc -shared -fPIC -O2 -Wall -o $$d/libwinapi.so stubs/native/winapi.c -ldl -lpthread || exit 1; \
+	done
+
+test: build
+	cd $(TESTOUT) && $(XVFB) mono $(XUNIT) Tests.dll -noshadow -parallel none
+
+run: build
+	cd stubs/Server/bin/Debug/net48 && (mono Server.exe 5080 &) && sleep 2
+	cd $(OUT) && mono DesktopClient2021.exe
