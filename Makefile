@@ -8,9 +8,14 @@ XVFB := $(if $(DISPLAY),,xvfb-run -a -s "-screen 0 1280x1024x24")
 
 build:
 	dotnet build stubs/Server/Server.csproj -nologo -v q
+	dotnet build stubs/makecall/makecall.csproj -nologo -v q
 	dotnet build tests/Tests.csproj -nologo -v q
 	for d in $(OUT) $(TESTOUT); do \
-	  gcc -shared -fPIC -O2 -Wall -o $$d/libwinapi.so stubs/native/winapi.c -ldl -lpthread || exit 1; \
+	  mkdir -p $$d/plugins && \
+	  gcc -shared -fPIC -O2 -o $$d/libwinapi.so stubs/native/winapi.c -ldl -lpthread && \
+	  gcc -shared -fPIC -O2 -o $$d/plugins/StubPhone.dll stubs/native/stubphone.c -lpthread && \
+	  cp stubs/native/StubPhone.png $$d/plugins/ && \
+	  cp stubs/makecall/bin/Debug/net48/makecall.exe $$d/ || exit 1; \
 	done
 
 test: build

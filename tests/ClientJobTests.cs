@@ -1,13 +1,9 @@
 using DesktopClient2021;
 using DesktopClient2021.Models;
-using Gaara2.Models;
 using Microsoft.Win32;
-using Newtonsoft.Json;
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -149,14 +145,7 @@ namespace Tests
                 try
                 {
                     Client.Find<ComboBox>(vForm.mConfigurationForm, "comboBoxSecurityLevel").SelectedIndex = (int)ScriptSecurityEnum.BlockAll;
-                    using (var vClient = new WebClient())
-                    {
-                        vClient.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(Client.Email + ":" + Client.Password));
-                        var vAnswer = JsonConvert.DeserializeObject<ResponseApiToken>(vClient.UploadString("http://127.0.0.1:5080/api/GetApiToken", "{}"));
-                        var vSettings = new UserSettings();
-                        vSettings.FromJson(vAnswer.UserSettings);
-                        Assert.Equal(ScriptSecurityEnum.BlockAll, vSettings.ScriptSecurity);
-                    }
+                    Assert.Equal(ScriptSecurityEnum.BlockAll, Client.ServerUserSettings().ScriptSecurity);
                 }
                 finally
                 {
@@ -234,7 +223,8 @@ namespace Tests
                     Client.Click(vForm.mConfigurationForm, "buttonSignOut");
                     Assert.True(vForm.Visible);
                     Assert.False(vForm.mConfigurationForm.Visible);
-                    Assert.Empty(vForm.mPlugins);
+                    Assert.NotEmpty(vForm.mPlugins);
+                    Assert.DoesNotContain(vForm.mPlugins, p => p.DllLoaded());
                     Assert.Equal(Keys.None, vForm.mHotkeyManager.CurrentHotkey().VirtualKey);
                     Assert.Equal("", GeneralFunctions.RegistryReadString(Registry.CurrentUser, Client.RegistryKey, "SessionCookie"));
                 }

@@ -21,6 +21,7 @@ namespace Tests
     public static class Ui
     {
         private static readonly Control mInvoker;
+        private static Exception mUnhandled;
 
         static Ui()
         {
@@ -28,6 +29,7 @@ namespace Tests
             var vReady = new ManualResetEvent(false);
             var vThread = new Thread(() =>
             {
+                Application.ThreadException += (s, e) => mUnhandled = mUnhandled ?? e.Exception;
                 vInvoker = new Control();
                 vInvoker.CreateControl();
                 vReady.Set();
@@ -44,7 +46,9 @@ namespace Tests
             Exception vError = null;
             mInvoker.Invoke(new Action(() =>
             {
+                mUnhandled = null;
                 try { aAction(); } catch (Exception e) { vError = e; }
+                vError = vError ?? mUnhandled;
             }));
             if (vError != null)
             {
@@ -189,7 +193,6 @@ namespace Tests
             {
                 vPlugin.Stop();
             }
-            aForm.mPlugins.Clear();
             if (aForm.mHotkeyManager != null)
             {
                 aForm.mHotkeyManager.Unregister();
@@ -212,6 +215,21 @@ namespace Tests
         {
             typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(aControl, new object[] { new KeyEventArgs(aKeyData) });
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// The user settings the API stand-in keeps, as the next sign-in gets them.
+        /// </summary>
+        public static UserSettings ServerUserSettings()
+        {
+            using (var vClient = new WebClient())
+            {
+                vClient.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(Email + ":" + Password));
+                var vAnswer = Newtonsoft.Json.JsonConvert.DeserializeObject<Gaara2.Models.ResponseApiToken>(vClient.UploadString("http://127.0.0.1:5080/api/GetApiToken", "{}"));
+                var vSettings = new UserSettings();
+                vSettings.FromJson(vAnswer.UserSettings);
+                return vSettings;
+            }
         }
 
         public static string[] OpenedLinks()

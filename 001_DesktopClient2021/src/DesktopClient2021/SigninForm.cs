@@ -249,9 +249,11 @@ namespace DesktopClient2021
 
         /// <summary>
         /// Every plugin library in plugins/ beside the exe that loads and is allowed by the branding.
+        /// The plugins stopped at a sign-out stay listed until then.
         /// </summary>
         protected void LoadPlugins()
         {
+            mPlugins.Clear();
             string vFolder = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "plugins");
             if (Directory.Exists(vFolder))
             {
@@ -422,7 +424,6 @@ namespace DesktopClient2021
             {
                 vPlugin.Stop();
             }
-            mPlugins.Clear();
             mHotkeyManager.Unregister();
             using (RegistryKey vKey = Registry.CurrentUser.CreateSubKey(mRegistryKey))
             {
