@@ -15,20 +15,6 @@ namespace Tests
     /// </summary>
     public class ConnectorJobTests
     {
-        private static Button OnOffButton(ConfigurationForm aConfig)
-        {
-            return Client.Find<Panel>(aConfig, "panelTelephonyConnectors").Controls.OfType<Button>().Single(b => b.Tag is ButtonPluginTag && b.Text == "");
-        }
-
-        private static void SwitchOn(SigninForm aForm)
-        {
-            Client.Click(aForm.mConfigurationForm, "buttonMenuTelephonyConnectors");
-            if (!aForm.mPlugins[0].Enabled)
-            {
-                OnOffButton(aForm.mConfigurationForm).PerformClick();
-            }
-        }
-
         [Fact]
         public void ConnectorIsListedAndSwitchedOnAndOff()
         {
@@ -44,16 +30,16 @@ namespace Tests
                     ICTIPlugin vPlugin = vForm.mPlugins.Single();
                     if (vPlugin.Enabled)
                     {
-                        OnOffButton(vForm.mConfigurationForm).PerformClick();
+                        Client.OnOffButton(vForm.mConfigurationForm).PerformClick();
                     }
                     Assert.False(vPlugin.Connected);
 
-                    OnOffButton(vForm.mConfigurationForm).PerformClick();
+                    Client.OnOffButton(vForm.mConfigurationForm).PerformClick();
                     Assert.True(vPlugin.Enabled && vPlugin.Connected);
                     Assert.Contains("StubPhone", Client.ServerUserSettings().EnabledPlugins);
                     Assert.True(Client.FindByText<Button>(vPanel, "Settings").Visible);
 
-                    OnOffButton(vForm.mConfigurationForm).PerformClick();
+                    Client.OnOffButton(vForm.mConfigurationForm).PerformClick();
                     Assert.False(vPlugin.Enabled || vPlugin.Connected);
                     Assert.DoesNotContain("StubPhone", Client.ServerUserSettings().EnabledPlugins);
                 }
@@ -72,7 +58,7 @@ namespace Tests
                 SigninForm vForm = Client.SignIn();
                 try
                 {
-                    SwitchOn(vForm);
+                    Client.SwitchOn(vForm);
                     vForm.mPlugins[0].UserSettings = new System.Collections.Generic.Dictionary<string, object>() { { "Line", "2 b" } };
                     Client.FindByText<Button>(Client.Find<Panel>(vForm.mConfigurationForm, "panelTelephonyConnectors"), "Settings").PerformClick();
                     Ui.WaitFor(() => Client.ServerUserSettings().PluginSettings.ContainsKey("StubPhone"), "the connector's settings on the server");
@@ -94,7 +80,7 @@ namespace Tests
                 SigninForm vForm = Client.SignIn();
                 try
                 {
-                    SwitchOn(vForm);
+                    Client.SwitchOn(vForm);
                     ComboBox vDevices = Client.Find<ComboBox>(vForm.mConfigurationForm, "comboBoxDefaultMakeCallDevice");
                     Assert.Equal(new[] { "Use the first available device", "StubPhone extension 201 (201)", "StubPhone extension 202 (202)" }, vDevices.Items.Cast<string>());
                     vDevices.SelectedIndex = 2;
@@ -174,7 +160,7 @@ namespace Tests
                 SigninForm vForm = Client.SignIn();
                 try
                 {
-                    SwitchOn(vForm);
+                    Client.SwitchOn(vForm);
                     vForm.PipeMessageReceived("callto://0301234567");
                     Assert.Contains("Click to dial is not licensed: call to 0301234567 refused", Client.Log());
                 }

@@ -73,6 +73,37 @@ namespace Tests
         }
 
         [Fact]
+        public void WebpageHashSignsOnlyScriptLinksAndRejectsChangedOnes()
+        {
+            string vSigned = LookupOwinModels.WebpageHash.AddHashForWebScript(" https://script.telephony.example/patient?nr=1001 ");
+            Assert.StartsWith("https://script.telephony.example/patient?nr=1001&hash=", vSigned);
+            Assert.True(LookupOwinModels.WebpageHash.CheckHashForWebScript(vSigned));
+            Assert.False(LookupOwinModels.WebpageHash.CheckHashForWebScript(vSigned.Replace("nr=1001", "nr=1002")));
+            Assert.Equal("https://crm.vendor.example/contact?id=1", LookupOwinModels.WebpageHash.AddHashForWebScript("https://crm.vendor.example/contact?id=1"));
+            Assert.False(LookupOwinModels.WebpageHash.CheckHashForWebScript("https://crm.vendor.example/contact?id=1"));
+        }
+
+        [Fact]
+        public void LookupMatchesResolveVirtualFieldsAndPlaceholders()
+        {
+            var vReplicator = new LookupOwinModels.ReplicatorInfoRecord() { ReplicatorId = "Integration_1", ApplicationName = "Customer CRM" };
+            vReplicator.NotificationTemplate.Header = "Call from #(Caller number)";
+            vReplicator.NotificationTemplate.Body.Add("$(First) $(Last4) $(Bad)");
+            vReplicator.DatasourceFields.Add(new LookupOwinModels.DatasourceFieldRecord() { FieldLabel = "Name" });
+            vReplicator.DatasourceFields.Add(new LookupOwinModels.DatasourceFieldRecord() { FieldLabel = "Phone" });
+            vReplicator.DatasourceFields.Add(new LookupOwinModels.DatasourceFieldRecord() { FieldLabel = "First", FieldDefinition = "$LEFT(Name,4)" });
+            vReplicator.DatasourceFields.Add(new LookupOwinModels.DatasourceFieldRecord() { FieldLabel = "Last4", FieldDefinition = "[$RIGHT(Phone,4)]" });
+            vReplicator.DatasourceFields.Add(new LookupOwinModels.DatasourceFieldRecord() { FieldLabel = "Bad", FieldDefinition = "$LEFT(Name)" });
+            var vMatch = new LookupOwinModels.SearchNumberMatchRecord() { ReplicatorId = "Integration_1", Number = "0301234567" };
+            vMatch.RecognitionFields["Name"] = "Anna de Vries";
+            vMatch.RecognitionFields["Phone"] = "0301234567";
+
+            var vItem = LookupOwinModels.ResponseLookupItem.Make(vMatch, new System.Collections.Generic.List<LookupOwinModels.ReplicatorInfoRecord>() { vReplicator }, "0301234567", "", "", "", "201", "", "", "", "", "", "", "", null, false);
+            Assert.Equal(new[] { "Call from 0301234567", "Anna [4567] $LEFT(Name)" }, vItem.Notification);
+            Assert.Null(LookupOwinModels.ResponseLookupItem.Make(new LookupOwinModels.SearchNumberMatchRecord() { ReplicatorId = "Other" }, new System.Collections.Generic.List<LookupOwinModels.ReplicatorInfoRecord>() { vReplicator }, "", "", "", "", "", "", "", "", "", "", "", "", null, false));
+        }
+
+        [Fact]
         public void ARefusedSigninIsShownAndOpensNothing()
         {
             Ui.Run(() =>

@@ -208,6 +208,23 @@ namespace Tests
             Application.DoEvents();
         }
 
+        public static Button OnOffButton(ConfigurationForm aConfig)
+        {
+            return Find<Panel>(aConfig, "panelTelephonyConnectors").Controls.OfType<Button>().Single(b => b.Tag is ButtonPluginTag && b.Text == "");
+        }
+
+        /// <summary>
+        /// Switches the StubPhone connector on through the Telephony connectors panel.
+        /// </summary>
+        public static void SwitchOn(SigninForm aForm)
+        {
+            Click(aForm.mConfigurationForm, "buttonMenuTelephonyConnectors");
+            if (!aForm.mPlugins[0].Enabled)
+            {
+                OnOffButton(aForm.mConfigurationForm).PerformClick();
+            }
+        }
+
         /// <summary>
         /// A key pressed in a control, as its KeyDown handler receives it.
         /// </summary>

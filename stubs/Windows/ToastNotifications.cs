@@ -1,6 +1,6 @@
 // Stand-in for the Windows notification centre (Windows.UI.Notifications, Windows.Data.Xml.Dom and
 // Windows.Foundation), which Mono does not have. Only the members Notifier uses: a toast is shown as a
-// small topmost window with its <text> lines and one button per <action>.
+// small topmost window with its <text> lines, its <image> and one button per <action>.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -162,6 +162,11 @@ namespace Windows.UI.Notifications
             foreach (System.Xml.XmlNode text in toast.SelectNodes("visual/binding/text"))
             {
                 layout.Controls.Add(new Label { Text = text.InnerText, AutoSize = true, MaximumSize = new Size(330, 0) });
+            }
+
+            foreach (System.Xml.XmlElement image in toast.SelectNodes("visual/binding/image"))
+            {
+                layout.Controls.Add(new PictureBox { Name = "image", WaitOnLoad = true, ImageLocation = image.GetAttribute("src"), Size = new Size(32, 32), SizeMode = PictureBoxSizeMode.Zoom });
             }
 
             var buttons = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.LeftToRight };

@@ -73,6 +73,22 @@ namespace DesktopClient2021
         }
 
         /// <summary>
+        /// Opens a link in the default browser. Mono here cannot open a link through the shell, so
+        /// then it is handed to xdg-open.
+        /// </summary>
+        public static void OpenLink(string aLink)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(aLink);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                System.Diagnostics.Process.Start("xdg-open", "\"" + aLink + "\"");
+            }
+        }
+
+        /// <summary>
         /// True when both versions have three parts, the first two match, and the installed third
         /// part is greater. For example, 3.2.15 against 3.2.9 gives true. Any parse failure or null
         /// input gives false.

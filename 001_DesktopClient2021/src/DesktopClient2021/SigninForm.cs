@@ -37,7 +37,7 @@ namespace DesktopClient2021
 
         private readonly BrandingRecord mBranding = BrandingRecord.ActiveSettings();
         private readonly Translator mTranslator;
-        private readonly string mApiUrl = ConfigurationManager.AppSettings["ApiUrl"];
+        private readonly string mApiUrl = ConfigurationManager.OpenExeConfiguration(Assembly.GetExecutingAssembly().Location).AppSettings.Settings["ApiUrl"].Value;
         private readonly string mRegistryKey;
         private readonly string mLogFile;
         private readonly object mLogLock = new object();
@@ -49,7 +49,12 @@ namespace DesktopClient2021
         internal HotkeyManager mHotkeyManager = null;
         internal Notifier mNotifier = null;
         internal ConfigurationForm mConfigurationForm = null;
+        internal ScreenpopExecuter mScreenpopExecuter = null;
         private NamedPipeServer mNamedPipeServer = null;
+        private List<ResponseLookupItem> mCallMatches = new List<ResponseLookupItem>();
+        private int mCallMatchIndex = 0;
+        private string mCallNumber = "";
+        private string mCallIconPath = "";
 
         /// <summary>
         /// Constructor.
@@ -230,9 +235,11 @@ namespace DesktopClient2021
             {
                 mNotifier = new Notifier(mBranding.Application);
                 mNotifier.OnLog += Component_OnLog;
-                mNotifier.OnNotificationActivated += (aSender, aEventArgs) => Log("Info", "Notifier", "Notification activated");
+                mNotifier.OnNotificationActivated += (aSender, aEventArgs) => BeginInvoke(new Action<string>(NotificationActivated), aEventArgs.Value);
                 mNotifier.OnNotificationDismissed += (aSender, aEventArgs) => Log("Info", "Notifier", "Notification dismissed: " + aEventArgs.Value);
                 mNotifier.OnNotificationFailed += (aSender, aEventArgs) => Log("Error", "Notifier", "Notification failed: " + aEventArgs.Value);
+                mScreenpopExecuter = new ScreenpopExecuter(mUserSettings, mNotifier, mTranslator);
+                mScreenpopExecuter.OnLog += (aSender, aEventArgs) => Log("Info", "ScreenpopExecuter", aEventArgs.Message);
             }
             LookupIntegrations();
             if (mConfigurationForm == null)
@@ -244,6 +251,148 @@ namespace DesktopClient2021
             if (RegistryRead("ConfigVisible") != false.ToString())
             {
                 mConfigurationForm.Show();
+            }
+            string vInstalledVersion = InstalledVersion();
+            if ((vInstalledVersion != aSigninResult.CurrentVersion) && (!("," + aSigninResult.BetaVersions + ",").Contains("," + vInstalledVersion + ",")) && (!GeneralFunctions.VersionSeemsLikeBeta(vInstalledVersion, aSigninResult.CurrentVersion)))
+            {
+                mNotifier.ShowStandardInfoNotification(Translate("A newer version is available"), Translate("<brandapplication> version") + ": " + aSigninResult.CurrentVersion, new List<NotifierActionRecord>()
+                {
+                    MakeAction(Translate("Update now"), ActionRecord.UpdateType, ""),
+                    MakeAction(Translate("Hide"), ActionRecord.UpdateHideType, ""),
+                });
+            }
+        }
+
+        protected static NotifierActionRecord MakeAction(string aCaption, string aType, string aParam)
+        {
+            return new NotifierActionRecord() { Caption = aCaption, ActionBase64 = new ActionRecord() { Type = aType, Param = aParam }.ToBase64() };
+        }
+
+        /// <summary>
+        /// Looks the call up, refreshes the integrations from the answer, shows the first match and
+        /// runs its scripts that execute by themselves.
+        /// </summary>
+        internal void NewCall(ICTIPlugin aPlugin, PluginCallFieldsRecord aCall)
+        {
+            Log("Info", aPlugin.Name, "Call " + aCall.LookupNumber + " on " + aCall.DeviceNumber);
+            mCallNumber = aCall.LookupNumber;
+            mCallIconPath = aPlugin.IconPath;
+            mCallMatches = new List<ResponseLookupItem>();
+            mCallMatchIndex = 0;
+            try
+            {
+                ResponseLookupNumber vResponse = JsonConvert.DeserializeObject<ResponseLookupNumber>(ApiPost(mSigninResult.Host + "LookupNumber", aCall, "Bearer " + mSigninResult.SecurityToken));
+                mCallMatches = vResponse.Matches;
+                if (vResponse.Integrations != null)
+                {
+                    SetIntegrations(vResponse.Integrations);
+                    mConfigurationForm.RepaintIntegrations();
+                }
+            }
+            catch (Exception e)
+            {
+                Log("Error", "SigninForm", "Unable to look up " + aCall.LookupNumber + ": " + e.Message);
+            }
+            ShowCallNotification();
+            if (mCallMatches.Count > 0)
+            {
+                foreach (ResponseLookupNumberItemScript vScript in mCallMatches[0].Scripts.Where(s => s.AutoExecute))
+                {
+                    mScreenpopExecuter.Execute(vScript.ScreenpopUrl);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The current match's lines with one action per script, or the number alone.
+        /// </summary>
+        protected void ShowCallNotification()
+        {
+            List<string> vLines = new List<string>() { Translate("Incoming call"), mCallNumber };
+            List<NotifierActionRecord> vActions = new List<NotifierActionRecord>();
+            if (mCallMatchIndex < mCallMatches.Count)
+            {
+                ResponseLookupItem vMatch = mCallMatches[mCallMatchIndex];
+                if (vMatch.Notification != null)
+                {
+                    vLines = new List<string>(vMatch.Notification);
+                }
+                foreach (ResponseLookupNumberItemScript vScript in vMatch.Scripts)
+                {
+                    vActions.Add(MakeAction(vScript.Name, ActionRecord.ScreenpopType, vScript.ScreenpopUrl));
+                }
+            }
+            vActions.Add(MakeAction(Translate("Copy number"), ActionRecord.CopyNumberType, mCallNumber));
+            if (mCallMatchIndex + 1 < mCallMatches.Count)
+            {
+                vActions.Add(MakeAction(Translate("Next recognition"), ActionRecord.NextRecognitionType, ""));
+            }
+            mNotifier.ShowCallNotification(mCallIconPath, vLines, vActions);
+        }
+
+        internal void NotificationActivated(string aArguments)
+        {
+            ActionRecord vAction;
+            try
+            {
+                vAction = ActionRecord.FromBase64(aArguments);
+            }
+            catch (Exception e)
+            {
+                Log("Error", "Notifier", "Unknown notification action: " + e.Message);
+                return;
+            }
+            Log("Info", "Notifier", "Notification action " + vAction.Type);
+            if (vAction.Type == ActionRecord.ScreenpopType)
+            {
+                mScreenpopExecuter.Execute(vAction.Param);
+            }
+            else if (vAction.Type == ActionRecord.CopyNumberType)
+            {
+                Clipboard.SetText(vAction.Param);
+            }
+            else if (vAction.Type == ActionRecord.NextRecognitionType)
+            {
+                mCallMatchIndex++;
+                ShowCallNotification();
+            }
+            else if (vAction.Type == ActionRecord.UpdateType)
+            {
+                OpenLink(mSigninResult.CurrentVersionUpdateLink);
+            }
+            else if (vAction.Type == ActionRecord.UpdateHideType)
+            {
+                mNotifier.ClearNotification();
+            }
+        }
+
+        private void PerformScreenpop()
+        {
+            ResponseLookupNumberItemScript vScript = (mCallMatchIndex < mCallMatches.Count) ? mCallMatches[mCallMatchIndex].Scripts.FirstOrDefault(s => s.Primary) : null;
+            if (vScript == null)
+            {
+                Log("Info", "SigninForm", "No primary script to run for " + mCallNumber);
+                return;
+            }
+            mScreenpopExecuter.Execute(vScript.ScreenpopUrl);
+        }
+
+        /// <summary>
+        /// The plugin's balloon flags are the Shell balloon values: 1 info, 2 warning, 3 error.
+        /// </summary>
+        internal void PluginNotification(PluginNotificationEventArgs aNotification)
+        {
+            switch (aNotification.Flags)
+            {
+                case 2:
+                    mNotifier.ShowStandardWarningNotification(aNotification.Header, aNotification.Body);
+                    break;
+                case 3:
+                    mNotifier.ShowStandardErrorNotification(aNotification.Header, aNotification.Body);
+                    break;
+                default:
+                    mNotifier.ShowStandardInfoNotification(aNotification.Header, aNotification.Body);
+                    break;
             }
         }
 
@@ -271,9 +420,9 @@ namespace DesktopClient2021
                         continue;
                     }
                     vPlugin.OnLog += Plugin_OnLog;
-                    vPlugin.OnNewCall += (aSender, aEventArgs) => Log("Info", vPlugin.Name, "New call");
-                    vPlugin.OnPerformScreenpop += (aSender, aEventArgs) => Log("Info", vPlugin.Name, "Perform screenpop");
-                    vPlugin.OnShowNotification += (aSender, aEventArgs) => Log("Info", vPlugin.Name, aEventArgs.Header + ": " + aEventArgs.Body);
+                    vPlugin.OnNewCall += (aSender, aEventArgs) => BeginInvoke(new Action(() => NewCall(vPlugin, aEventArgs.CallFieldsRecord)));
+                    vPlugin.OnPerformScreenpop += (aSender, aEventArgs) => BeginInvoke(new Action(PerformScreenpop));
+                    vPlugin.OnShowNotification += (aSender, aEventArgs) => BeginInvoke(new Action(() => PluginNotification(aEventArgs)));
                     vPlugin.OnStateChanged += (aSender, aEventArgs) => BeginInvoke(new Action(() => mConfigurationForm?.PluginsChanged()));
                     vPlugin.OnUserSettingsChanged += (aSender, aEventArgs) => BeginInvoke(new Action(() => PluginUserSettingsChanged(vPlugin)));
                     mPlugins.Add(vPlugin);
@@ -391,21 +540,10 @@ namespace DesktopClient2021
             vPlugin.MakeCall(aNumber, vDeviceId);
         }
 
-        /// <summary>
-        /// Opens a link in the default browser. Mono here cannot open a link through the shell, so
-        /// then it is handed to xdg-open.
-        /// </summary>
         protected void OpenLink(string aLink)
         {
             Log("Info", "SigninForm", "Opening " + aLink);
-            try
-            {
-                Process.Start(aLink);
-            }
-            catch (System.ComponentModel.Win32Exception)
-            {
-                Process.Start("xdg-open", "\"" + aLink + "\"");
-            }
+            GeneralFunctions.OpenLink(aLink);
         }
 
         protected string StartupShortcutPath()
