@@ -65,6 +65,10 @@ namespace DesktopClient2021
             mRegistryKey = @"Software\" + mBranding.Product + @"\" + mBranding.Application;
             mLogFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), mBranding.Application, mBranding.Application + ".log");
             mTranslator = new Translator(mBranding.Product, mBranding.ProductHeader, mBranding.Application, mBranding.UsernameIdentifier);
+            if (int.TryParse(RegistryRead("LanguageId"), out int vLanguageId))
+            {
+                mTranslator.LanguageId = vLanguageId;
+            }
             this.Text = mBranding.Application;
             panelHeader.BackColor = mBranding.ColorMain;
             labelProduct.Text = mBranding.ProductHeader;
