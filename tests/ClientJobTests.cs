@@ -198,7 +198,7 @@ namespace Tests
                     Directory.CreateDirectory(Path.GetDirectoryName(vTool));
                     File.WriteAllText(vTool, "#!/bin/sh\ntouch \"" + vMarker + "\"\n");
                     System.Diagnostics.Process.Start("chmod", "+x \"" + vTool + "\"").WaitForExit();
-                    vConfig.CheckConfigToolState();
+                    typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(vConfig, new object[] { EventArgs.Empty });
                     Client.Click(vConfig, "buttonRecognitionConfigurationOpen");
                     Ui.WaitFor(() => File.Exists(vMarker), "the tool to start");
                 }

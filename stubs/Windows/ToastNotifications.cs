@@ -150,7 +150,7 @@ namespace Windows.UI.Notifications
                 TopMost = true,
                 ShowInTaskbar = false,
                 StartPosition = FormStartPosition.Manual,
-                Size = new Size(360, 160),
+                Size = new Size(360, 200),
                 BackColor = Color.White,
             };
             var area = Screen.PrimaryScreen.WorkingArea;
@@ -169,7 +169,7 @@ namespace Windows.UI.Notifications
                 layout.Controls.Add(new PictureBox { Name = "image", WaitOnLoad = true, ImageLocation = image.GetAttribute("src"), Size = new Size(32, 32), SizeMode = PictureBoxSizeMode.Zoom });
             }
 
-            var buttons = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.LeftToRight };
+            var buttons = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.LeftToRight, MaximumSize = new Size(330, 0) };
             foreach (System.Xml.XmlElement action in toast.SelectNodes("actions/action"))
             {
                 var button = new Button { Text = action.GetAttribute("content"), Tag = action.GetAttribute("arguments"), AutoSize = true };

@@ -583,6 +583,7 @@ namespace DesktopClient2021
         /// </summary>
         protected void JoinConfigurationForm(ConfigurationForm aForm)
         {
+            aForm.Activated += (s, e) => { if (mSigninResult != null) { aForm.CheckConfigToolState(); } };
             aForm.OnGetDefaultDevice += (s, e) => { e.PluginName = mUserSettings.DefaultDevicePlugin; e.DeviceId = mUserSettings.DefaultDeviceId; };
             aForm.OnSetDefaultDevice += (s, e) => { mUserSettings.DefaultDevicePlugin = e.PluginName; mUserSettings.DefaultDeviceId = e.DeviceId; SaveUserSettings(); };
             aForm.OnGetDialerMethods += ConfigurationForm_OnGetDialerMethods;
