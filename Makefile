@@ -22,5 +22,5 @@ test: build
 	cd $(TESTOUT) && $(XVFB) mono $(XUNIT) Tests.dll -noshadow -parallel none
 
 run: build
-	cd stubs/Server/bin/Debug/net48 && (mono Server.exe 5080 &) && sleep 2
-	cd $(OUT) && mono DesktopClient2021.exe
+	(cd stubs/Server/bin/Debug/net48 && exec mono Server.exe 5080) & SERVER=$$!; sleep 2; \
+	(cd $(OUT) && mono DesktopClient2021.exe); kill $$SERVER
