@@ -508,6 +508,7 @@ namespace DesktopClient2021
             {
                 if (mConfigurationForm != null && mSigninResult != null)
                 {
+                    RegistryWrite("ConfigVisible", true.ToString());
                     mConfigurationForm.Show();
                     mConfigurationForm.BringToFront();
                 }
