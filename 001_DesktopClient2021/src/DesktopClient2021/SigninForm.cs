@@ -285,13 +285,8 @@ namespace DesktopClient2021
             mCallMatchIndex = 0;
             try
             {
-                ResponseLookupNumber vResponse = JsonConvert.DeserializeObject<ResponseLookupNumber>(ApiPost(mSigninResult.Host + "LookupNumber", aCall, "Bearer " + mSigninResult.SecurityToken));
-                mCallMatches = vResponse.Matches;
-                if (vResponse.Integrations != null)
-                {
-                    SetIntegrations(vResponse.Integrations);
-                    mConfigurationForm.RepaintIntegrations();
-                }
+                mCallMatches = LookupNumber(aCall).Matches;
+                mConfigurationForm.RepaintIntegrations();
             }
             catch (Exception e)
             {
@@ -461,14 +456,23 @@ namespace DesktopClient2021
         }
 
         /// <summary>
+        /// Looks the call up at the lookup host and keeps the integrations of the answer.
+        /// </summary>
+        protected ResponseLookupNumber LookupNumber(PluginCallFieldsRecord aCall)
+        {
+            ResponseLookupNumber vResponse = JsonConvert.DeserializeObject<ResponseLookupNumber>(ApiPost(mSigninResult.Host + "LookupNumber", aCall, "Bearer " + mSigninResult.SecurityToken));
+            SetIntegrations(vResponse.Integrations);
+            return vResponse;
+        }
+
+        /// <summary>
         /// Asks the lookup host with an empty number, which answers with the integrations alone.
         /// </summary>
         protected void LookupIntegrations()
         {
             try
             {
-                ResponseLookupNumber vResponse = JsonConvert.DeserializeObject<ResponseLookupNumber>(ApiPost(mSigninResult.Host + "LookupNumber", new PluginCallFieldsRecord() { LookupNumber = "" }, "Bearer " + mSigninResult.SecurityToken));
-                SetIntegrations(vResponse.Integrations);
+                LookupNumber(new PluginCallFieldsRecord() { LookupNumber = "" });
             }
             catch (Exception e)
             {
