@@ -116,6 +116,24 @@ namespace Tests
         }
 
         [Fact]
+        public void VisitWebsiteOpensTheBrandingWebsite()
+        {
+            Ui.Run(() =>
+            {
+                SigninForm vForm = Client.SignIn();
+                try
+                {
+                    Client.Click(vForm.mConfigurationForm, "buttonOpenWebsite");
+                    Ui.WaitFor(() => Client.OpenedLinks().Contains(BrandingRecord.ActiveSettings().WebsiteAddress), "the website");
+                }
+                finally
+                {
+                    Client.Close(vForm);
+                }
+            });
+        }
+
+        [Fact]
         public void ScriptButtonShowsTheScriptDetails()
         {
             Ui.Run(() =>

@@ -290,7 +290,7 @@ namespace DesktopClient2021
 
         private void buttonOpenManual_Click(object sender, EventArgs e)
         {
-            if (File.Exists(mPdfLink)) { System.Diagnostics.Process.Start(mPdfLink); }
+            if (File.Exists(mPdfLink)) { GeneralFunctions.OpenLink(mPdfLink); }
         }
 
         private void buttonOpenManual_Paint(object sender, PaintEventArgs e)
@@ -306,7 +306,7 @@ namespace DesktopClient2021
 
         private void buttonOpenWebsite_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(mWebsiteLink);
+            GeneralFunctions.OpenLink(mWebsiteLink);
         }
 
         private void buttonOpenWebsite_Paint(object sender, PaintEventArgs e)
