@@ -3,20 +3,18 @@
  * client's App.config with <dllmap ... os="!windows">. There is no global hotkey, keyboard or
  * clipboard-message service here: hotkeys are kept in a table (a combination taken by another
  * registration is refused, as Windows refuses it), and the key and message calls do nothing.
- * LoadLibrary, GetProcAddress and FreeLibrary go over dlopen, dlsym and dlclose, with a small table
- * so that the handle fits in the int that CTIPluginLegacy keeps.
+ * LoadLibrary, GetProcAddress and FreeLibrary go over dlopen, dlsym and dlclose, the handle being
+ * dlopen's own pointer.
  */
 #include <dlfcn.h>
 #include <stdint.h>
 #include <pthread.h>
 
 #define MAX_HOTKEYS 64
-#define MAX_LIBRARIES 64
 
 typedef struct { void *hwnd; int id; int modifiers; int vk; int used; } hotkey_t;
 
 static hotkey_t hotkeys[MAX_HOTKEYS];
-static void *libraries[MAX_LIBRARIES];
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
 int SendMessage(void *hwnd, int msg, intptr_t wparam, intptr_t lparam)
@@ -72,41 +70,17 @@ intptr_t AddClipboardFormatListener(void *hwnd)
     return 1;
 }
 
-int LoadLibrary(const char *path)
+void *LoadLibrary(const char *path)
 {
-    int i, result = 0;
-    void *handle = dlopen(path, RTLD_NOW | RTLD_LOCAL);
-    if (handle == NULL)
-        return 0;
-    pthread_mutex_lock(&lock);
-    for (i = 0; i < MAX_LIBRARIES; i++) {
-        if (libraries[i] == NULL) {
-            libraries[i] = handle;
-            result = i + 1;
-            break;
-        }
-    }
-    pthread_mutex_unlock(&lock);
-    if (result == 0)
-        dlclose(handle);
-    return result;
+    return dlopen(path, RTLD_NOW | RTLD_LOCAL);
 }
 
-void *GetProcAddress(int module, const char *name)
+void *GetProcAddress(void *module, const char *name)
 {
-    if (module < 1 || module > MAX_LIBRARIES || libraries[module - 1] == NULL)
-        return NULL;
-    return dlsym(libraries[module - 1], name);
+    return module == NULL ? NULL : dlsym(module, name);
 }
 
-int FreeLibrary(int module)
+int FreeLibrary(void *module)
 {
-    void *handle;
-    if (module < 1 || module > MAX_LIBRARIES)
-        return 0;
-    pthread_mutex_lock(&lock);
-    handle = libraries[module - 1];
-    libraries[module - 1] = NULL;
-    pthread_mutex_unlock(&lock);
-    return handle != NULL && dlclose(handle) == 0;
+    return module != NULL && dlclose(module) == 0;
 }

@@ -27,10 +27,10 @@ namespace DesktopClient2021
         private string mIconPath;
         private int mLanguageId;
         /// <summary>
-        /// A module handle kept as an int, with 0 meaning "not loaded". DllLoaded and DllUnload
-        /// both depend on 0 being the only "not loaded" value.
+        /// A module handle, with IntPtr.Zero meaning "not loaded". DllLoaded and DllUnload
+        /// both depend on Zero being the only "not loaded" value.
         /// </summary>
-        private int mDllHandle;
+        private IntPtr mDllHandle;
 
         /// <summary>
         /// Each pointer is IntPtr.Zero when the library does not export that name or after
@@ -90,17 +90,17 @@ namespace DesktopClient2021
         private DllProcDelegate_NoArguments mCallbackUserSettingsChanged;
 
         /// <summary>
-        /// Returns 0 on failure. The constructor treats 0 as "no plugin" and leaves every pointer
-        /// Zero.
+        /// Returns Zero on failure. The constructor treats Zero as "no plugin" and leaves every
+        /// pointer Zero.
         /// </summary>
         [DllImport("kernel32.dll")]
-        private static extern int LoadLibrary([MarshalAs(UnmanagedType.LPStr)] string lpLibFileName);
+        private static extern IntPtr LoadLibrary([MarshalAs(UnmanagedType.LPStr)] string lpLibFileName);
 
         [DllImport("kernel32.dll")]
-        private static extern IntPtr GetProcAddress(int hModule, [MarshalAs(UnmanagedType.LPStr)] string lpProcName);
+        private static extern IntPtr GetProcAddress(IntPtr hModule, [MarshalAs(UnmanagedType.LPStr)] string lpProcName);
 
         [DllImport("kernel32.dll")]
-        private static extern bool FreeLibrary(int hModule);
+        private static extern bool FreeLibrary(IntPtr hModule);
 
 
         private bool mEnabled = false;
@@ -151,6 +151,14 @@ namespace DesktopClient2021
         /// </summary>
         protected void DllUnload()
         {
+            // The plugin is stopped while its code is still mapped and its PluginStop pointer is
+            // still set. Calling PluginStop after FreeLibrary would run unloaded code.
+            if (mPluginStarted)
+            {
+                DllProcPluginStop();
+                mPluginStarted = false;
+            }
+
             mDllProc_GetBalloonBody = IntPtr.Zero;
             mDllProc_GetBalloonFlags = IntPtr.Zero;
             mDllProc_GetBalloonHeader = IntPtr.Zero;
@@ -192,17 +200,8 @@ namespace DesktopClient2021
             mDllProc_SignIn = IntPtr.Zero;
             mDllProc_UpdateSettings = IntPtr.Zero;
 
-            if (mDllHandle != 0)
+            if (mDllHandle != IntPtr.Zero)
             {
-                // The plugin is stopped while its code is still mapped. Calling PluginStop after
-                // FreeLibrary would run unloaded code. By this point the PluginStop pointer is
-                // already Zero, so this call does nothing.
-                if (mPluginStarted)
-                {
-                    DllProcPluginStop();
-                    mPluginStarted = false;
-                }                
-
                 try
                 {
                     // Errors from freeing are swallowed so that cleanup, including the
@@ -215,7 +214,7 @@ namespace DesktopClient2021
                 }
 
                 // Marks the wrapper as unloaded, so DllLoaded returns false from here on.
-                mDllHandle = 0;
+                mDllHandle = IntPtr.Zero;
             }
         }
 
@@ -947,7 +946,7 @@ namespace DesktopClient2021
 
                 mDllHandle = LoadLibrary(mFilePath);
 
-                if (mDllHandle != 0)
+                if (mDllHandle != IntPtr.Zero)
                 {
                     mDllProc_GetBalloonBody = GetProcAddress(mDllHandle, "GetBalloonBody");
                     mDllProc_GetBalloonFlags = GetProcAddress(mDllHandle, "GetBalloonFlags");
@@ -1078,7 +1077,7 @@ namespace DesktopClient2021
 
         public bool DllLoaded()
         {
-            return mDllHandle != 0;
+            return mDllHandle != IntPtr.Zero;
         }
 
         public void MakeCall(String aNumber, String aDeviceId)
@@ -1145,9 +1144,9 @@ namespace DesktopClient2021
 
         public bool Connected
         {
-            // Returns true for state 0, which is also the value returned when the library is not
-            // loaded.
-            get { return DllProcGetConnectionState() == 0; }
+            // State 0 is connected. The wrapper also returns 0 when the library is not loaded, so
+            // that is checked first.
+            get { return DllLoaded() && DllProcGetConnectionState() == 0; }
         }
 
         public string Description
