@@ -48,6 +48,7 @@ namespace Tests
                 string vStored = GeneralFunctions.RegistryReadString(Registry.CurrentUser, Client.RegistryKey, "SessionCookie");
                 Assert.NotEqual("", vStored);
                 Assert.DoesNotContain(vForm.mSigninResult.SessionCookie, vStored);
+                Assert.Equal(vForm.mSigninResult.SessionCookie, GeneralFunctions.RegistryValueDecrypt(vStored, ""));
                 Client.Close(vForm, false);
 
                 SigninForm vNext = Client.Show(new SigninForm());

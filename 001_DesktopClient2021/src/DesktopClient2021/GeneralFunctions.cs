@@ -43,8 +43,8 @@ namespace DesktopClient2021
 
                 var lDecryptedBytes = ProtectedData.Unprotect(lProtectedStringBytes, lOptionalEntropyKey, DataProtectionScope.CurrentUser);
 
-                // The decrypted text keeps the trailing '\0' added by RegistryValueEncrypt.
-                return Encoding.Unicode.GetString(lDecryptedBytes);
+                // The trailing '\0' added by RegistryValueEncrypt is dropped.
+                return Encoding.Unicode.GetString(lDecryptedBytes).TrimEnd('\0');
             }
             catch
             {

@@ -95,7 +95,7 @@ namespace DesktopClient2021
         /// </summary>
         private void SigninForm_Shown(object aSender, EventArgs aEventArgs)
         {
-            string vSessionCookie = GeneralFunctions.RegistryValueDecrypt(RegistryRead("SessionCookie"), "").TrimEnd('\0');
+            string vSessionCookie = GeneralFunctions.RegistryValueDecrypt(RegistryRead("SessionCookie"), "");
             if (!string.IsNullOrEmpty(vSessionCookie))
             {
                 SignIn(new CommandGetApiToken() { SessionCookie = vSessionCookie }, null);
