@@ -79,6 +79,8 @@ namespace Tests
             Assert.StartsWith("https://script.telephony.example/patient?nr=1001&hash=", vSigned);
             Assert.True(LookupOwinModels.WebpageHash.CheckHashForWebScript(vSigned));
             Assert.False(LookupOwinModels.WebpageHash.CheckHashForWebScript(vSigned.Replace("nr=1001", "nr=1002")));
+            Assert.True(LookupOwinModels.WebpageHash.CheckHashForWebScript(LookupOwinModels.WebpageHash.AddHashForWebScript("https://script.telephony.example/patient?name=Anna de Vries")));
+            Assert.False(LookupOwinModels.WebpageHash.CheckHashForWebScript(vSigned + "&nr=1002"));
             Assert.Equal("https://crm.vendor.example/contact?id=1", LookupOwinModels.WebpageHash.AddHashForWebScript("https://crm.vendor.example/contact?id=1"));
             Assert.False(LookupOwinModels.WebpageHash.CheckHashForWebScript("https://crm.vendor.example/contact?id=1"));
         }
@@ -89,17 +91,19 @@ namespace Tests
             var vReplicator = new LookupOwinModels.ReplicatorInfoRecord() { ReplicatorId = "Integration_1", ApplicationName = "Customer CRM" };
             vReplicator.NotificationTemplate.Header = "Call from #(Caller number)";
             vReplicator.NotificationTemplate.Body.Add("$(First) $(Last4) $(Bad)");
+            vReplicator.NotificationTemplate.Body.Add("$(Whole)");
             vReplicator.DatasourceFields.Add(new LookupOwinModels.DatasourceFieldRecord() { FieldLabel = "Name" });
             vReplicator.DatasourceFields.Add(new LookupOwinModels.DatasourceFieldRecord() { FieldLabel = "Phone" });
             vReplicator.DatasourceFields.Add(new LookupOwinModels.DatasourceFieldRecord() { FieldLabel = "First", FieldDefinition = "$LEFT(Name,4)" });
             vReplicator.DatasourceFields.Add(new LookupOwinModels.DatasourceFieldRecord() { FieldLabel = "Last4", FieldDefinition = "[$RIGHT(Phone,4)]" });
             vReplicator.DatasourceFields.Add(new LookupOwinModels.DatasourceFieldRecord() { FieldLabel = "Bad", FieldDefinition = "$LEFT(Name)" });
+            vReplicator.DatasourceFields.Add(new LookupOwinModels.DatasourceFieldRecord() { FieldLabel = "Whole", FieldDefinition = "$LEFT(Name,13)|$RIGHT(Phone,20)" });
             var vMatch = new LookupOwinModels.SearchNumberMatchRecord() { ReplicatorId = "Integration_1", Number = "0301234567" };
             vMatch.RecognitionFields["Name"] = "Anna de Vries";
             vMatch.RecognitionFields["Phone"] = "0301234567";
 
             var vItem = LookupOwinModels.ResponseLookupItem.Make(vMatch, new System.Collections.Generic.List<LookupOwinModels.ReplicatorInfoRecord>() { vReplicator }, "0301234567", "", "", "", "201", "", "", "", "", "", "", "", null, false);
-            Assert.Equal(new[] { "Call from 0301234567", "Anna [4567] $LEFT(Name)" }, vItem.Notification);
+            Assert.Equal(new[] { "Call from 0301234567", "Anna [4567] $LEFT(Name)", "Anna de Vries|0301234567" }, vItem.Notification);
             Assert.Null(LookupOwinModels.ResponseLookupItem.Make(new LookupOwinModels.SearchNumberMatchRecord() { ReplicatorId = "Other" }, new System.Collections.Generic.List<LookupOwinModels.ReplicatorInfoRecord>() { vReplicator }, "", "", "", "", "", "", "", "", "", "", "", "", null, false));
         }
 

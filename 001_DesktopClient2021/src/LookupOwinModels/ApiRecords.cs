@@ -121,15 +121,11 @@ namespace LookupOwinModels
 
                     if (!string.IsNullOrEmpty(lHash))
                     {
-                        // The hash must be removed before re-encoding, because it was computed
-                        // before being appended.
-                        lNameValueCollection.Remove("hash");
-                        var lCheckHashValue = lNameValueCollection.ToString();
+                        // The hash was computed over the query as it stood before "&hash=" was
+                        // appended last, so that text is taken as it is, not re-encoded.
+                        var lHashSuffix = "&hash=" + lHash;
 
-                        // The re-encoded collection carries no "?", so one is prefixed to match
-                        // what AddHashForWebScript hashed; the query must re-encode to the same
-                        // text for this to match.
-                        return lHash == StringToHash("?" + lCheckHashValue);
+                        return lUri.Query.EndsWith(lHashSuffix, StringComparison.Ordinal) && lHash == StringToHash(lUri.Query.Remove(lUri.Query.Length - lHashSuffix.Length));
                     }
                 }
                 catch

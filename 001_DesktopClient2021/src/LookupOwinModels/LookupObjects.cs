@@ -242,9 +242,9 @@ namespace LookupOwinModels
 										{
 											Result = Result ?? "";
 										}
-										else if ((ParseNumbers > 0) && (ParseNumbers < FieldValue.Length))
+										else if (ParseNumbers > 0)
 										{
-											Result += FieldValue.Remove (ParseNumbers);
+											Result += FieldValue.Substring (0, Math.Min (ParseNumbers, FieldValue.Length));
 										}
 										else if ((ParseNumbers < 0) && (ParseNumbers > 0 - FieldValue.Length))
 										{
@@ -273,9 +273,9 @@ namespace LookupOwinModels
 										{
 											Result = Result ?? "";
 										}
-										else if ((ParseNumbers > 0) && (ParseNumbers < FieldValue.Length))
+										else if (ParseNumbers > 0)
 										{
-											Result += FieldValue.Remove (0, FieldValue.Length - ParseNumbers);
+											Result += FieldValue.Substring (Math.Max (0, FieldValue.Length - ParseNumbers));
 										}
 										else if ((ParseNumbers < 0) && (ParseNumbers > 0 - FieldValue.Length))
 										{
