@@ -83,10 +83,7 @@ namespace DesktopClient2021
     public string Translate(string aIdentifier)
     {
       string result = aIdentifier;
-      // This placeholder is replaced before the lookup, so an identifier containing it matches a
-      // table key only when the brand value is an empty string. The other placeholders are
-      // replaced after the lookup, so they also work in translated text.
-      result = result.Replace("<usernameidentifier>", mBrandUsernameIdentifier);
+      // The placeholders are replaced after the lookup, so they also work in translated text.
       if (mTranslations.ContainsKey(mLanguageId))
       {
         if (mTranslations[mLanguageId].ContainsKey(aIdentifier))
@@ -94,6 +91,7 @@ namespace DesktopClient2021
           result = mTranslations[mLanguageId][aIdentifier];
         }
       }
+      result = result.Replace("<usernameidentifier>", mBrandUsernameIdentifier);
       result = result.Replace("<brandproductheader>", mBrandProductHeader);
       result = result.Replace("<brandproduct>", mBrandProduct);
       result = result.Replace("<brandapplication>", mBrandApplication);

@@ -56,9 +56,9 @@ namespace DesktopClient2021.Models
     public static DateTime DelphiDateTimeStringToDateTime(string aDelphiDateTimeString, DateTime aDefault)
     {
       try {
-        // The value is parsed with the current culture, so the decimal separator depends on the
-        // user's locale. Any failure returns aDefault.
-        var JTimeDouble = Double.Parse(aDelphiDateTimeString);
+        // The value is parsed with the invariant culture, so the decimal separator is a period
+        // whatever the user's locale. Any failure returns aDefault.
+        var JTimeDouble = Double.Parse(aDelphiDateTimeString, System.Globalization.CultureInfo.InvariantCulture);
         return DelphiDateTimeToDateTime(JTimeDouble);
       }
       catch

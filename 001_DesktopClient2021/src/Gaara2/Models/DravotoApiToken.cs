@@ -148,7 +148,7 @@ namespace Gaara2.Models
                 CurrentVersion = "1.0.0",
                 CurrentVersionUpdateLink = "https://setup.telephony.example/download/setup/clientsetup",
                 BetaVersions = "1.0.1,1.0.2",
-                ApiSettings = "Setting1=Value1/r/nSetting2=Value2",
+                ApiSettings = "Setting1=Value1\r\nSetting2=Value2",
                 UserSettings = "{\"Setting1\":\"Value1\"}",
                 Host = "https://lookup.telephony.example/lookup/api/",
                 FenvanorHost = "https://logging.telephony.example/logging/api/",
