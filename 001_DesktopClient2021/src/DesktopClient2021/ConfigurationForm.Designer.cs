@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -235,9 +236,11 @@ namespace DesktopClient2021
             Font vFont = vSender.Font;
             if (vTag.MouseOver || vTag.HasFocus) { vFont = new Font(vFont, FontStyle.Underline); }
             e.Graphics.DrawString(vSender.Text, vFont, new SolidBrush(Color.Navy), 1f, 1f);
+            if (vFont != vSender.Font) { vFont.Dispose(); }
             using (Stream vStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("DesktopClient2021.images.info 12x12.png"))
+            using (Bitmap vBitmap = new Bitmap(vStream))
             {
-                e.Graphics.DrawImage(new Bitmap(vStream), vSender.Width - 13, ((vSender.Height - 12) / 2) + 1);
+                e.Graphics.DrawImage(vBitmap, vSender.Width - 13, ((vSender.Height - 12) / 2) + 1);
             }
         }
 
@@ -437,6 +440,7 @@ namespace DesktopClient2021
                     DeviceRecord vDevice = mDevices[e.Index - 1];
                     Image vPluginIcon = (string.IsNullOrEmpty(vDevice.PluginIcon)) ? (Image.FromFile("Plugin 32x32.png")) : (Image.FromFile(vDevice.PluginIcon));
                     e.Graphics.DrawImage(vPluginIcon, new RectangleF(e.Bounds.Left, e.Bounds.Top, 16, 16), new RectangleF(0, 0, vPluginIcon.Width, vPluginIcon.Height), GraphicsUnit.Pixel);
+                    vPluginIcon.Dispose();
                     e.Graphics.DrawString(((ComboBox)sender).Items[e.Index].ToString(), ((ComboBox)sender).Font, vForeColor, new RectangleF(e.Bounds.X + 18, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height));
                 }
             }
@@ -878,6 +882,7 @@ namespace DesktopClient2021
         ///
         protected void RepaintPlugins()
         {
+            foreach (Control vControl in panelTelephonyConnectors.Controls.OfType<Control>().ToList()) { (vControl as PictureBox)?.Image?.Dispose(); vControl.Dispose(); }
             panelTelephonyConnectors.Controls.Clear();
             for (int vIndex = 0; vIndex < GetPluginCount(); vIndex++)
             {
@@ -1283,7 +1288,7 @@ namespace DesktopClient2021
             {
                 labelChromeWhiteListing.Text = Translate("All URL dialer protocols have been whitelisted in Chrome");
                 buttonChromeWhiteListing.Visible = false;
-                labelChromeWhiteListing.Top = pictureBoxChromeWhiteListing.Top + ((buttonChromeWhiteListing.Height - labelChromeWhiteListing.Height) / 2);
+                labelChromeWhiteListing.Top = pictureBoxChromeWhiteListing.Top + ((pictureBoxChromeWhiteListing.Height - labelChromeWhiteListing.Height) / 2);
             }
         }
 
@@ -1292,6 +1297,7 @@ namespace DesktopClient2021
         /// </summary>
         public void RepaintIntegrations()
         {
+            foreach (Control vControl in panelIntegrations.Controls.OfType<Control>().ToList()) { vControl.Dispose(); }
             panelIntegrations.Controls.Clear();
             panelIntegrations.Height = 0;
             bool vHasRecognition = false;

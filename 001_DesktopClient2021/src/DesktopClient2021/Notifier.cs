@@ -87,9 +87,8 @@ namespace DesktopClient2021
             {
                 foreach (NotifierActionRecord currRec in aActions)
                 {
-                    // Caption and ActionBase64 are inserted without escaping, so a quote, '&' or
-                    // '<' in them makes LoadXml fail and no toast is shown.
-                    result += $"<action activationType=\"foreground\" content=\"{currRec.Caption}\" arguments=\"{currRec.ActionBase64}\"/>";
+                    // The caption is escaped; ActionBase64 holds only base64 characters.
+                    result += $"<action activationType=\"foreground\" content=\"{System.Security.SecurityElement.Escape(currRec.Caption)}\" arguments=\"{currRec.ActionBase64}\"/>";
                 }
             }
 
@@ -115,7 +114,7 @@ namespace DesktopClient2021
             r = "<toast><visual><binding template=\"ToastGeneric\">" +
                      $"<text>{aHeader}</text>" +
                      $"<text>{aBody}</text>" +
-                     (File.Exists(aIconPath) ? $"<image placement=\"appLogoOverride\" src=\"{aIconPath}\"/>" : "") +
+                     (File.Exists(aIconPath) ? $"<image placement=\"appLogoOverride\" src=\"{System.Security.SecurityElement.Escape(aIconPath)}\"/>" : "") +
                       "</binding></visual>" +
                       MakeNotificationActionsXml(aActions) +
                       "</toast>";
