@@ -1213,7 +1213,7 @@ namespace DesktopClient2021
         private delegate void DllProcDelegate_StringToString(IntPtr aBuffer, int aSize, string aValue);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall, CharSet = CharSet.Unicode)]
-        private delegate void DllProcDelegate_ThreeBoolTwoString([MarshalAs(UnmanagedType.U1)] bool aFlag1, [MarshalAs(UnmanagedType.U1)] bool aFlag2, [MarshalAs(UnmanagedType.U1)] bool aFlag3, string aValue1, string Value2);
+        private delegate void DllProcDelegate_ThreeBoolTwoString([MarshalAs(UnmanagedType.U1)] bool aFlag1, [MarshalAs(UnmanagedType.U1)] bool aFlag2, [MarshalAs(UnmanagedType.U1)] bool aFlag3, string aValue1, string aValue2);
 
         [UnmanagedFunctionPointer(CallingConvention.StdCall, CharSet = CharSet.Unicode)]
         private delegate void DllProcDelegate_TwoBool([MarshalAs(UnmanagedType.U1)] bool aFlag1, [MarshalAs(UnmanagedType.U1)] bool aFlag2);

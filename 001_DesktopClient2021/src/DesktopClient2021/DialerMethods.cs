@@ -244,7 +244,7 @@ namespace DesktopClient2021
                             // The filename is turned into UTF-16 bytes, read back with the default
                             // ANSI code page and marshalled as LPStr. The argument is built this
                             // way on purpose, so do not simplify it.
-                            var error = lineSetAppPriority(Encoding.Default.GetString(Encoding.Unicode.GetBytes(cAssistedTelephonyFilename)), 0, IntPtr.Zero, 1, null, 1);
+                            lineSetAppPriority(Encoding.Default.GetString(Encoding.Unicode.GetBytes(cAssistedTelephonyFilename)), 0, IntPtr.Zero, 1, null, 1);
 
                             using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Telephony\HandoffPriorities", false))
                             {

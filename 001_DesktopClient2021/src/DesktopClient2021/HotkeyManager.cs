@@ -34,7 +34,7 @@ namespace DesktopClient2021
         private static extern bool UnregisterHotKey(IntPtr hWnd, int id);
 
         [DllImport("user32.dll")]
-        public static extern short GetAsyncKeyState(System.Windows.Forms.Keys ArrowKeys);
+        public static extern short GetAsyncKeyState(System.Windows.Forms.Keys vKey);
 
         [DllImport("user32.dll")]
         private static extern void keybd_event(byte bVk, byte bScan, uint dwFlags, uint dwExtraInfo);
@@ -75,9 +75,9 @@ namespace DesktopClient2021
             OnHotkeyPressed(this, new EventArgs());
         }
 
-        protected void FireLogEvent(LogLevelEnum LogLevel, string aMessage)
+        protected void FireLogEvent(LogLevelEnum aLogLevel, string aMessage)
         {
-            OnLog(this, new LogEventArgs() { Message = aMessage, LogLevel = LogLevel });
+            OnLog(this, new LogEventArgs() { Message = aMessage, LogLevel = aLogLevel });
         }
 
         protected void FirePerformMakeCallEvent(string aNumber)

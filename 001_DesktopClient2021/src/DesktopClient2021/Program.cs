@@ -27,18 +27,18 @@ namespace DesktopClient2021
           {
             // The pipe name ends with the user name, so the message only reaches the copy run by
             // the same user.
-            using (NamedPipeClientStream PipeClientp = new NamedPipeClientStream
+            using (NamedPipeClientStream PipeClient = new NamedPipeClientStream
                   (".", "PipeNameKeyLinkMakeCall20130128" + Environment.UserName, PipeDirection.Out, PipeOptions.None, TokenImpersonationLevel.Impersonation))
             {
               // Waits at most one second for the server end. On a timeout the exception is
               // swallowed and this copy exits quietly.
-              PipeClientp.Connect(1000);
-              if (PipeClientp.IsConnected)
+              PipeClient.Connect(1000);
+              if (PipeClient.IsConnected)
               {
                 // The text is sent as UTF-16, so the receiving side must decode it with
                 // Encoding.Unicode.
-                byte[] PipeClientpData = Encoding.Unicode.GetBytes("BringToFront");
-                PipeClientp.Write(PipeClientpData, 0, PipeClientpData.Length);
+                byte[] PipeClientData = Encoding.Unicode.GetBytes("BringToFront");
+                PipeClient.Write(PipeClientData, 0, PipeClientData.Length);
               }
             }
           }
