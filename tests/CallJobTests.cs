@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 14-16: a call on the StubPhone connector, its recognition notification, the
+    /// A call on the StubPhone connector, its recognition notification, the
     /// notification actions and the plugin balloons, through SigninForm.
     /// </summary>
     public class CallJobTests

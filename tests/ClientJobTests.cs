@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 1-7, 9 and 18: start, sign-in and the configuration window, through SigninForm.
+    /// Start, sign-in and the configuration window, through SigninForm.
     /// </summary>
     public class ClientJobTests
     {

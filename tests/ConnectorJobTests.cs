@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 10-13 and 17: the StubPhone connector, its devices, the hotkey, the dialer methods and
+    /// The StubPhone connector, its devices, the hotkey, the dialer methods and
     /// dialling, through SigninForm.
     /// </summary>
     public class ConnectorJobTests

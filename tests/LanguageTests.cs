@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Job 8: the language list of the configuration window, through SigninForm and Translator.
+    /// The language list of the configuration window, through SigninForm and Translator.
     /// </summary>
     public class LanguageTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: the plugins' settings text, the user settings JSON, the action
+    /// The rules the client rests on: the plugins' settings text, the user settings JSON, the action
     /// text of a notification and a refused sign-in.
     /// </summary>
     public class RuleTests
